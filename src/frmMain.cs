@@ -159,6 +159,7 @@ namespace PocketCallBouncer
 
         public void ShowPhoneNumber(string sNum)
         {
+            MessageBox.Show("Bounced a call from " + sNum + ".", "Pocket Call Bouncer");
         }
 
         /// <summary>
