@@ -73,7 +73,7 @@ namespace PocketCallBouncer
         private void mnuSave_Click(object sender, EventArgs e)
         {
             // Takes in a change still being typed in the grid.
-            BindingContext[numbers].EndCurrentEdit();
+            dgNumbers.EndEdit(dgNumbers.TableStyles[0].GridColumnStyles[0], dgNumbers.CurrentRowIndex, false);
 
             foreach (DataRow row in numbers.Select())
             {

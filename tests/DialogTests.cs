@@ -25,15 +25,20 @@ public class DialogTests : IDisposable
         {
             Add(edit, "5552220000");
             Add(edit, "4443330000");
-            Ui.Get<DataGrid>(edit, "dgNumbers").CurrentRowIndex = 2;
+            var grid = Ui.Get<DataGrid>(edit, "dgNumbers");
+            grid.CurrentRowIndex = 2;
             Ui.Click(edit, "mnuDelete");
+            grid.CurrentCell = new DataGridCell(1, 0);
+            var column = (DataGridTextBoxColumn)grid.TableStyles[0].GridColumnStyles[0];
+            grid.BeginEdit(column, 1);
+            column.TextBox.Text = "5550001111";
             Ui.Click(edit, "mnuSave");
         });
 
-        Assert.Equal(new[] { "4443330000", "5550000000" }, Ui.Numbers(main));
+        Assert.Equal(new[] { "4443330000", "5550001111" }, Ui.Numbers(main));
         Assert.Equal(new[] { "Bounced a call from 4443330000." }, Ui.Dialogs(() => Ui.Call("4443330000"), 1));
         Ui.CloseAll();
-        Assert.Equal(new[] { "4443330000", "5550000000" }, Ui.Numbers(Ui.Start(out messages)));
+        Assert.Equal(new[] { "4443330000", "5550001111" }, Ui.Numbers(Ui.Start(out messages)));
     }
 
     [Fact]
