@@ -46,8 +46,7 @@ namespace PocketCallBouncer
                     _col, enabled);
                 m_checkHandler(this, e);
                 if(e.MeetsCriteria)
-                    BackBrush = new System.Drawing.SolidBrush(
-                        System.Drawing.Color.LightGray);
+                    BackBrush = System.Drawing.Brushes.LightGray;
             }
             base.Paint(g,Bounds,Source, RowNum, BackBrush, ForeBrush, AlignToRight);
         }

@@ -67,6 +67,7 @@ namespace PocketCallBouncer
                 }
                 catch (Exception ex)
                 {
+                    StopBlocking();
                     MessageBox.Show("Sorry, your device may not be compatible with the Pocket Call Bouncer.  " + ex.ToString(), "An Error Occurred!");
                 }
             }
@@ -247,6 +248,7 @@ namespace PocketCallBouncer
             }
             catch (Exception ex)
             {
+                StopBlocking();
                 MessageBox.Show("Sorry, your device may not be compatible with the Pocket Call Bouncer.  " + ex.ToString(), "An Error Occurred!");
             }
         }
@@ -323,6 +325,7 @@ namespace PocketCallBouncer
                 }
                 catch (Exception exc)
                 {
+                    StopBlocking();
                     MessageBox.Show("Sorry, your device may not be compatible with the Pocket Call Bouncer.  " + exc.ToString(), "An Error Occurred!");
                 }
             }
@@ -355,6 +358,7 @@ namespace PocketCallBouncer
                 }
                 catch (Exception exc)
                 {
+                    StopBlocking();
                     MessageBox.Show("Sorry, your device may not be compatible with the Pocket Call Bouncer.  " + exc.ToString(), "An Error Occurred!");
                 }
             }
