@@ -26,7 +26,7 @@ namespace PocketCallBouncer
         /// <summary>
         /// The bounce list as compared against callers.
         /// </summary>
-        protected List<string> al = new List<string>();
+        protected List<string> BounceNumbers = new List<string>();
 
         public BaseClass()
         {
@@ -57,18 +57,18 @@ namespace PocketCallBouncer
         }
 
         /// <summary>
-        /// Reads the saved numbers, one a line, afresh into PhoneDataTable and al.
+        /// Reads the saved numbers, one a line, afresh into PhoneDataTable and BounceNumbers.
         /// </summary>
         protected void LoadBouncerList()
         {
             PhoneDataTable.Clear();
-            al.Clear();
+            BounceNumbers.Clear();
             if (File.Exists(BounceListFile))
             {
                 foreach (string number in File.ReadAllLines(BounceListFile))
                 {
                     PhoneDataTable.Rows.Add(number);
-                    al.Add(number);
+                    BounceNumbers.Add(number);
                 }
             }
         }

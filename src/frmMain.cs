@@ -174,7 +174,7 @@ namespace PocketCallBouncer
             // the same form.
             string sPhoneNumber = info.CallerID.Replace("(","").Replace(")","").Replace(" ","").Replace("-","");
 
-            if (IsANumber(sPhoneNumber))
+            if (IsOnBounceList(sPhoneNumber))
             {
                 if (MyConfig.SendMessage == SendCall.VoiceMail)
                 {
@@ -209,9 +209,9 @@ namespace PocketCallBouncer
         /// <summary>
         /// Exact string match against the loaded list; no partial or suffix matching.
         /// </summary>
-        private bool IsANumber(string sPhoneNumber)
+        private bool IsOnBounceList(string sPhoneNumber)
         {
-            return al.Contains(sPhoneNumber);
+            return BounceNumbers.Contains(sPhoneNumber);
         }
 
         private void HangEmUp(Call call)
@@ -259,7 +259,7 @@ namespace PocketCallBouncer
         /// </summary>
         private void StartBlocking()
         {
-            if (LoadNumbers())
+            if (HasNumbers())
             {
                 tapiObj = new Telephony();
                 tapiObj.Initialize();
@@ -276,10 +276,10 @@ namespace PocketCallBouncer
             }
         }
 
-        private bool LoadNumbers()
+        private bool HasNumbers()
         {
             // Passes if either the list or the table has entries.
-            return (al.Count > 0 | PhoneDataTable.Rows.Count > 0);
+            return (BounceNumbers.Count > 0 | PhoneDataTable.Rows.Count > 0);
         }
 
         private void btnEnd_Click(object sender, System.EventArgs e)
