@@ -52,7 +52,7 @@ namespace PocketCallBouncer
             
         }
         
-        private void Form1_Load(object sender, System.EventArgs e)
+        private void frmMain_Load(object sender, System.EventArgs e)
         {
             //VGA, QVGA, 640 480, 320 240
             ScreenModifications();
@@ -240,7 +240,7 @@ namespace PocketCallBouncer
 
         #endregion
 
-        private void button1_Click(object sender, System.EventArgs e)
+        private void btnStart_Click(object sender, System.EventArgs e)
         {
             try
             {
@@ -492,7 +492,7 @@ namespace PocketCallBouncer
             this.btnStart.Size = new System.Drawing.Size(95, 29);
             this.btnStart.TabIndex = 12;
             this.btnStart.Text = "Start Blocking";
-            this.btnStart.Click += new System.EventHandler(this.button1_Click);
+            this.btnStart.Click += new System.EventHandler(this.btnStart_Click);
             // 
             // btnEnd
             // 
@@ -572,7 +572,7 @@ namespace PocketCallBouncer
             this.Menu = this.mainMenu1;
             this.Name = "frmMain";
             this.Text = "Pocket Call Bouncer";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.frmMain_Load);
             this.ResumeLayout(false);
 
         }
