@@ -37,13 +37,12 @@ namespace PocketCallBouncer
             Bounds, CurrencyManager Source, int RowNum, System.Drawing.Brush BackBrush,
             System.Drawing.Brush ForeBrush, bool AlignToRight)
         {
-            bool enabled = true;
             if(m_checkHandler != null)
             {
                 // The flag starts true, so a handler that leaves it unchanged greys the cell;
                 // handlers must set it false to keep the normal background.
                 DataGridEnableEventArgs e = new DataGridEnableEventArgs(RowNum,
-                    _col, enabled);
+                    _col, true);
                 m_checkHandler(this, e);
                 if(e.MeetsCriteria)
                     BackBrush = System.Drawing.Brushes.LightGray;

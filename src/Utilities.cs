@@ -28,7 +28,7 @@ namespace PocketCallBouncer
             try
             {
                 if (string.IsNullOrEmpty(MayBeANum)) return false;
-                double myDouble = double.Parse(MayBeANum);
+                double.Parse(MayBeANum);
                 return true;
             }
             catch

@@ -199,8 +199,7 @@ namespace PocketCallBouncer
                 // Only marshals when called off the UI thread; on the UI thread nothing is shown.
                 if (this.InvokeRequired)
                 {
-                    ShowPhoneData d = new ShowPhoneData(delegate() { ShowPhoneNumber(sPhoneNumber); });
-                    this.Invoke(d);
+                    this.Invoke(new ShowPhoneData(delegate() { ShowPhoneNumber(sPhoneNumber); }));
                 }
             }
             
@@ -546,7 +545,7 @@ namespace PocketCallBouncer
             // 
             // dgBounceList
             // 
-            this.dgBounceList.BackgroundColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(128)))), ((int)(((byte)(128)))));
+            this.dgBounceList.BackgroundColor = System.Drawing.Color.FromArgb(128, 128, 128);
             this.dgBounceList.Location = new System.Drawing.Point(108, 22);
             this.dgBounceList.Name = "dgBounceList";
             this.dgBounceList.Size = new System.Drawing.Size(117, 150);
